@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace GalraZo.Payments
+{
+    public delegate void QueryProductsDelegate(IAPProductsResponse response);
+
+    public delegate void ConsumePurchaseDelegate(IAPResponseStatus response);
+
+    public enum IAPResponseStatus
+    {
+        OK,
+        FAILED,
+        ALREADY_PURCHASED,
+        CANCELLED
+    }
+}

@@ -1,0 +1,11 @@
+namespace GalraZo {
+    public enum LogLevel {
+        Trace = 0,
+        Debug = 1,
+        Info = 2,
+        Warning = 3,
+        Error = 4,
+        Fatal = 5,
+        Disable = 6
+    }
+}

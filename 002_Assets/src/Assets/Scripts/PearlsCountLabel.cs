@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PearlsCountLabel : MonoBehaviour {
+
+    Text scoreLabel;
+
+    // Use this for initialization
+
+    void OnEnable() {
+        RefreshPearls();
+    }
+
+    void RefreshPearls() {
+        scoreLabel = (Text)GetComponent(typeof(Text));
+        int score = PlayerPrefs.GetInt("Pearls");
+        scoreLabel.text = " " + score;
+    }
+}
