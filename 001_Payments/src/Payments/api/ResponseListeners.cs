@@ -10,7 +10,7 @@ namespace GalraZo.Payments
     {
         OK,
         FAILED,
-        ALREADY_PURCHASED,
-        CANCELLED
+        ITEM_ALREADY_OWNED,
+        USER_CANCELLED
     }
 }
