@@ -25,7 +25,7 @@ public class PurchaseXPearlsButton : TouchButton {
     }
 
     void Update() {
-       
+        base.Update();
     }
     
 
