@@ -44,8 +44,7 @@ public static class Host
 
     public static void Seconds(float seconds)
     {
-        float end = Time.now + seconds - 1e-4f;
-        for (int guard = 0; Time.now < end && guard < 1000000; guard++) Frame();
+        Frames((int)System.Math.Round(seconds / Time.frameLength));
     }
 
     // A touch for the coming frame only.
