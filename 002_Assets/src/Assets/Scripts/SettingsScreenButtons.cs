@@ -36,6 +36,9 @@ public class SettingsScreenButtons : MonoBehaviour
             PlayerPrefs.SetInt("Default Fish Purchased", 1);
         }
 
+        baselineLabelText = baselineLabel.GetComponent<Text>();
+        musicVolumeLabelText = musicVolumeLabel.GetComponent<Text>();
+        SFXVolumeLabelText = SFXVolumeLabel.GetComponent<Text>();
         UpdateLabels();
     }
 
@@ -89,5 +92,8 @@ public class SettingsScreenButtons : MonoBehaviour
 
     void UpdateLabels()
     {
+        baselineLabelText.text = "" + PlayerPrefs.GetInt("Baseline");
+        musicVolumeLabelText.text = "" + PlayerPrefs.GetInt("MusicVolume");
+        SFXVolumeLabelText.text = "" + PlayerPrefs.GetInt("SFXVolume");
     }
 }

@@ -110,6 +110,7 @@ public class JellyfishController : MonoBehaviour {
 		if(col.transform.gameObject.name == "PlayerFish" && !playedZap) {
 			playedZap = true;
 			zapSound.Play();
+			if(zapLight != null) zapLight.gameObject.SetActive(true);
 			zapTimer = 0.3f;
 		}
 	}
