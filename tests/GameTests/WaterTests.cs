@@ -1,0 +1,55 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class WaterTests : SceneTest
+{
+    [Fact]
+    public void BubblesParticlesAndSwooshesFollowTheSwimmingFish()
+    {
+        Play();
+        scene.Game.invincible = true;
+        Tap();
+        Host.Seconds(2);
+        BubbleController[] bubbles = Object.FindObjectsOfType(typeof(BubbleController)).Cast<BubbleController>().ToArray();
+        Assert.NotEmpty(bubbles);
+        BubbleController bubble = bubbles[0];
+        bubble.transform.position = new Vector3(0, GameScene.WaterHeight + 1, 0);
+        Host.Frame();
+        Assert.False(bubble.gameObject.activeSelf);
+
+        WaterParticle[] particles = Object.FindObjectsOfType(typeof(WaterParticle)).Cast<WaterParticle>().ToArray();
+        Assert.Equal(20, particles.Length);
+        Vector3 before = particles[0].transform.position;
+        Host.Frame();
+        Assert.NotEqual(before, particles[0].transform.position);
+        Assert.Contains(particles, p => p.transform.position.z > PlayerPosition.z - 10.5f && p.transform.position.z < PlayerPosition.z - 9);
+
+        Shrink[] swooshes = Object.FindObjectsOfType(typeof(Shrink)).Cast<Shrink>().ToArray();
+        Assert.NotEmpty(swooshes);
+        Vector3 scale = swooshes[0].transform.localScale;
+        Host.Seconds(0.3f);
+        Assert.True(swooshes[0].transform.localScale.magnitude < scale.magnitude);
+    }
+
+    [Fact]
+    public void TheSurfaceStepsAlongAndClearsAsTheFishRisesAndTheShadowShowsUnderWater()
+    {
+        Transform surface = GameObject.FindGameObjectWithTag("SeaSurface").transform;
+        Material water = surface.GetChild(0).GetComponent<MeshRenderer>().material;
+        Host.Frame();
+        Assert.Equal((byte)(0.1f * 255), ((Color32)water.GetColor("_Color")).a);
+        scene.Player.transform.position = new Vector3(0, GameScene.WaterHeight + 0.6f, -25);
+        Host.Frame();
+        Assert.Equal(-20, surface.position.z);
+        Assert.Equal((byte)(0.3f * 255), ((Color32)water.GetColor("_Color")).a);
+
+        Transform shadow = Object.FindObjectOfType<ShadowController>().transform;
+        Assert.Equal(PlayerPosition, shadow.position);
+        Assert.False(shadow.GetChild(0).gameObject.activeSelf);
+        scene.Player.transform.position = new Vector3(0, 1, -25);
+        Host.Frame();
+        Assert.True(shadow.GetChild(0).gameObject.activeSelf);
+        Assert.Equal(GameObject.FindGameObjectWithTag("MainLight").transform.rotation.eulerAngles, shadow.eulerAngles);
+    }
+}
