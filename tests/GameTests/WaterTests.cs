@@ -10,8 +10,15 @@ public class WaterTests : SceneTest
         Play();
         scene.Game.invincible = true;
         Tap();
-        Host.Seconds(2);
-        BubbleController[] bubbles = Object.FindObjectsOfType(typeof(BubbleController)).Cast<BubbleController>().ToArray();
+        Host.Frame();
+        PlayerBody.useGravity = false;
+        PlayerBody.velocity = Vector3.zero;
+        BubbleController[] bubbles = new BubbleController[0];
+        for (int i = 0; i < 1000 && bubbles.Length == 0; i++)
+        {
+            Host.Frame();
+            bubbles = Object.FindObjectsOfType(typeof(BubbleController)).Cast<BubbleController>().ToArray();
+        }
         Assert.NotEmpty(bubbles);
         BubbleController bubble = bubbles[0];
         bubble.transform.position = new Vector3(0, GameScene.WaterHeight + 1, 0);
@@ -20,16 +27,18 @@ public class WaterTests : SceneTest
 
         WaterParticle[] particles = Object.FindObjectsOfType(typeof(WaterParticle)).Cast<WaterParticle>().ToArray();
         Assert.Equal(20, particles.Length);
+        Host.Seconds(1.2f);
         Vector3 before = particles[0].transform.position;
         Host.Frame();
         Assert.NotEqual(before, particles[0].transform.position);
-        Assert.Contains(particles, p => p.transform.position.z > PlayerPosition.z - 10.5f && p.transform.position.z < PlayerPosition.z - 9);
+        Assert.Contains(particles, p => p.transform.position.z > PlayerPosition.z - 10.1f && p.transform.position.z < PlayerPosition.z - 9.4f);
 
         Shrink[] swooshes = Object.FindObjectsOfType(typeof(Shrink)).Cast<Shrink>().ToArray();
         Assert.NotEmpty(swooshes);
-        Vector3 scale = swooshes[0].transform.localScale;
+        Transform swoosh = swooshes.OrderByDescending(w => w.transform.localScale.magnitude).First().transform;
+        float scale = swoosh.localScale.magnitude;
         Host.Seconds(0.3f);
-        Assert.True(swooshes[0].transform.localScale.magnitude < scale.magnitude);
+        Assert.InRange(swoosh.localScale.magnitude, scale * 0.5f, scale * 0.9f);
     }
 
     [Fact]
