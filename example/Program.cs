@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using UnityEngine;
 
 // The start: builds the game's scene and plays a short session the way a player would.
@@ -39,7 +38,8 @@ public static class Program
         scene.Home.OnHighscoreButtonClick();
         Host.Frame();
         Console.WriteLine("High scores:");
-        Console.WriteLine(string.Join(Environment.NewLine, Enumerable.Range(0, 3).Select(i => "  " + Column(scene, "EntryPlaceLabel", i) + " " + Column(scene, "EntryNameLabel", i) + " " + Column(scene, "EntryScoreLabel", i))));
+        string[] places = Column(scene, "EntryPlaceLabel"), names = Column(scene, "EntryNameLabel"), scores = Column(scene, "EntryScoreLabel");
+        for (int i = 0; i < places.Length - 1; i++) Console.WriteLine("  " + places[i] + " " + names[i] + " " + scores[i]);
         scene.Home.OnBackButtonClick();
 
         scene.GameOver.OnRestartButtonClick();
@@ -48,10 +48,9 @@ public static class Program
         return collected > 0 && scene.HomeScreen.activeSelf ? 0 : Fail("no pearl collected or not back home");
     }
 
-    static string Column(GameScene scene, string label, int line)
+    static string[] Column(GameScene scene, string label)
     {
-        string[] lines = scene.HighScoresScreen.transform.Find(label).GetComponent<UnityEngine.UI.Text>().text.Split('\n');
-        return line < lines.Length ? lines[line] : "";
+        return scene.HighScoresScreen.transform.Find(label).GetComponent<UnityEngine.UI.Text>().text.Split('\n');
     }
 
     static int Fail(string why)
