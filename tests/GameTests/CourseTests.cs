@@ -7,11 +7,8 @@ public class CourseTests : SceneTest
     [Fact]
     public void ChunksComeAheadFortyApartThreeAtATimeAndComeBackReset()
     {
-        Play();
-        scene.Game.invincible = true;
+        SwimLevel();
         scene.PlayerController.moveSpeed = 20;
-        Tap();
-        PlayerBody.useGravity = false;
         Transform pearl = scene.Chunks[0].Find("Pearl0");
         pearl.position = PlayerPosition;
         Host.Frames(2);

@@ -92,11 +92,8 @@ public class DisplayTests : SceneTest
         Host.Frame();
         Assert.Equal("2", label.text);
 
-        Transform cam = scene.MainCamera.transform;
-        GameObject holder = Place("Minus", cam.position + cam.rotation * new Vector3(0, 0, 10));
-        GameObject minus = GameScene.Make("Button", holder.transform, Vector3.zero, typeof(BoxCollider));
-        DisparityAdjustButton button = minus.AddComponent<DisparityAdjustButton>();
-        button.cam = Cam;
+        GameObject minus = Button3D(typeof(DisparityAdjustButton), Vector3.zero);
+        DisparityAdjustButton button = minus.GetComponent<DisparityAdjustButton>();
         button.delta = -1;
         button.baselineLabel = label.gameObject;
         Host.Frame();

@@ -26,6 +26,31 @@ public abstract class SceneTest
         Host.Frame();
     }
 
+    // Playing, invincible, level under water: the fish swims straight ahead.
+    protected void SwimLevel()
+    {
+        Play();
+        scene.Game.invincible = true;
+        Tap();
+        Host.Frame();
+        PlayerBody.useGravity = false;
+        PlayerBody.velocity = Vector3.zero;
+    }
+
+    // A 3D button as the editor would place one: a holder with a Label, the button's box and two faces, in the camera's view.
+    protected GameObject Button3D(Type type, Vector3 offset)
+    {
+        Transform cam = scene.MainCamera.transform;
+        GameObject holder = Place(type.Name, cam.position + cam.rotation * (offset + new Vector3(0, 0, 10)));
+        GameScene.Make("Label", holder.transform, Vector3.zero);
+        GameObject button = GameScene.Make("Button", holder.transform, Vector3.zero, typeof(BoxCollider));
+        GameScene.Make("Face", button.transform, Vector3.zero, typeof(MeshRenderer));
+        GameScene.Make("Text", button.transform, Vector3.zero, typeof(MeshRenderer));
+        var touch = (TouchButton)button.AddComponent(type);
+        touch.cam = scene.MainCamera.GetComponent<Camera>();
+        return button;
+    }
+
     protected void Tap()
     {
         Host.Touch(Center);

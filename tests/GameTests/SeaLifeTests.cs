@@ -6,16 +6,6 @@ public class SeaLifeTests : SceneTest
 {
     Transform Creature(string name) { return scene.Chunks[0].Find(name); }
 
-    void SwimLevel()
-    {
-        Play();
-        scene.Game.invincible = true;
-        Tap();
-        Host.Frame();
-        PlayerBody.useGravity = false;
-        PlayerBody.velocity = Vector3.zero;
-    }
-
     [Fact]
     public void TheSeagullCallsDivesLeavesTheWaterAndFliesAway()
     {

@@ -139,11 +139,8 @@ public class SettingsTests : SceneTest
     [Fact]
     public void AnEnablerDisablerButtonSwapsItsObjectsWhenTapped()
     {
-        Transform cam = scene.MainCamera.transform;
-        GameObject holder = Place("Swap", cam.position + cam.rotation * new Vector3(0, 0, 10));
-        GameObject button = GameScene.Make("Button", holder.transform, Vector3.zero, typeof(BoxCollider));
-        GameObjectEnablerDisablerButton swap = button.AddComponent<GameObjectEnablerDisablerButton>();
-        swap.cam = scene.MainCamera.GetComponent<Camera>();
+        GameObject button = Button3D(typeof(GameObjectEnablerDisablerButton), Vector3.zero);
+        GameObjectEnablerDisablerButton swap = button.GetComponent<GameObjectEnablerDisablerButton>();
         swap.gameObjectToEnable = new[] { scene.SettingsScreen };
         swap.gameObjectToDisable = new[] { scene.HomeScreen };
         Host.Frame();

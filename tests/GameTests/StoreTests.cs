@@ -70,19 +70,6 @@ public class StoreTests : SceneTest
         Assert.True(scene.PurchaseButton.activeSelf);
     }
 
-    GameObject Button3D(Type type, Vector3 offset)
-    {
-        Transform cam = scene.MainCamera.transform;
-        GameObject holder = Place(type.Name, cam.position + cam.rotation * (offset + new Vector3(0, 0, 10)));
-        GameScene.Make("Label", holder.transform, Vector3.zero);
-        GameObject button = GameScene.Make("Button", holder.transform, Vector3.zero, typeof(BoxCollider));
-        GameScene.Make("Face", button.transform, Vector3.zero, typeof(MeshRenderer));
-        GameScene.Make("Text", button.transform, Vector3.zero, typeof(MeshRenderer));
-        var touch = (TouchButton)button.AddComponent(type);
-        touch.cam = scene.MainCamera.GetComponent<Camera>();
-        return button;
-    }
-
     [Fact]
     public void The3DButtonsShowByTheSelectionAndActOnATap()
     {

@@ -7,12 +7,7 @@ public class WaterTests : SceneTest
     [Fact]
     public void BubblesParticlesAndSwooshesFollowTheSwimmingFish()
     {
-        Play();
-        scene.Game.invincible = true;
-        Tap();
-        Host.Frame();
-        PlayerBody.useGravity = false;
-        PlayerBody.velocity = Vector3.zero;
+        SwimLevel();
         BubbleController[] bubbles = new BubbleController[0];
         for (int i = 0; i < 1000 && bubbles.Length == 0; i++)
         {
