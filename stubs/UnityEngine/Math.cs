@@ -211,7 +211,7 @@ namespace UnityEngine
     {
         static System.Random random = new System.Random();
         public static void InitState(int seed) { random = new System.Random(seed); }
-        public static float value => (float)random.NextDouble();
+        public static float value => random.Next(1 << 24) / (float)((1 << 24) - 1);
         public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
         public static float Range(float min, float max) { return min + (max - min) * value; }
     }
