@@ -61,7 +61,7 @@ namespace UnityEngine
         public Mesh mesh;
     }
 
-    public enum CameraClearFlags { Skybox, SolidColor, Depth, Nothing }
+    public enum CameraClearFlags { }
 
     public class Camera : Behaviour
     {

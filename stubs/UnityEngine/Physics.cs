@@ -67,7 +67,6 @@ namespace UnityEngine
     {
         public Collider collider { get; }
         public Transform transform => collider.transform;
-        public GameObject gameObject => collider.gameObject;
         internal Collision(Collider other) { collider = other; }
     }
 

@@ -19,7 +19,7 @@ namespace UnityEngine
         public static float deltaTime => inFixedStep ? fixedDeltaTime : frameLength * timeScale;
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved }
 
     public struct Touch
     {
@@ -28,7 +28,7 @@ namespace UnityEngine
         public Vector2 deltaPosition;
     }
 
-    public enum KeyCode { None, A, B, C, Space, Escape, LeftShift }
+    public enum KeyCode { A, B, C, Space, Escape, LeftShift }
 
     public static class Input
     {
@@ -77,7 +77,7 @@ namespace UnityEngine
         public static void Log(object message) { Console.WriteLine(message); }
     }
 
-    public enum ScreenOrientation { Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight }
+    public enum ScreenOrientation { Portrait, LandscapeLeft, LandscapeRight }
 
     public static class SleepTimeout
     {
