@@ -2,7 +2,6 @@
 using System;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -43,15 +42,7 @@ namespace UnityEngine
             if (methodName == "toString" && on != null) return on.ToString();
             MethodInfo method = type.GetMethods(Any | flags).First(m => m.Name == methodName && m.GetParameters().Length == args.Length);
             object[] unwrapped = args.Select(a => a is AndroidJavaObject j ? j.target : a).ToArray();
-            try
-            {
-                return method.Invoke(on, unwrapped);
-            }
-            catch (TargetInvocationException e)
-            {
-                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                throw;
-            }
+            return Engine.Call(method, on, unwrapped);
         }
 
         static T Convert<T>(object value)
@@ -75,14 +66,7 @@ namespace UnityEngine
         {
             MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             object[] wrapped = args.Select(a => a == null || a is string || a.GetType().IsPrimitive ? a : new AndroidJavaObject(a.GetType(), a)).ToArray();
-            try
-            {
-                method.Invoke(this, wrapped);
-            }
-            catch (TargetInvocationException e)
-            {
-                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-            }
+            Engine.Call(method, this, wrapped);
         }
     }
 }

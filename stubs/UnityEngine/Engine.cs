@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -36,15 +35,14 @@ namespace UnityEngine
         {
             MethodInfo m = FindMessage(b.GetType(), name);
             if (m == null || b.destroyed) return;
-            try
-            {
-                object result = m.Invoke(b, m.GetParameters().Length == 0 ? null : args);
-                if (result is IEnumerator routine) b.StartCoroutine(routine);
-            }
-            catch (TargetInvocationException e)
-            {
-                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-            }
+            object result = Call(m, b, m.GetParameters().Length == 0 ? null : args);
+            if (result is IEnumerator routine) b.StartCoroutine(routine);
+        }
+
+        // Calls a method by reflection and lets its own exception out, as a direct call would.
+        internal static object Call(MethodInfo method, object target, object[] args)
+        {
+            return method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
 
         internal static Component Attach(GameObject go, Type type)

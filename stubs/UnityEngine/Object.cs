@@ -156,7 +156,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName)
         {
-            return StartCoroutine((IEnumerator)Engine.FindMessage(GetType(), methodName).Invoke(this, null));
+            return StartCoroutine((IEnumerator)Engine.Call(Engine.FindMessage(GetType(), methodName), this, null));
         }
     }
 

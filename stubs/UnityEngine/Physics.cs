@@ -184,8 +184,7 @@ namespace UnityEngine
 
         static void Tell(Collider c, string message, object arg)
         {
-            if (c.destroyed) return;
-            foreach (MonoBehaviour b in c.gameObject.GetComponents<MonoBehaviour>()) Engine.Send(b, message, arg);
+            if (!c.destroyed) c.gameObject.SendMessage(message, arg);
         }
     }
 }
