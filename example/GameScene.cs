@@ -187,12 +187,12 @@ public class GameScene
 
         InGameScreen = Make("In-Game Screen", Root.transform, Vector3.zero);
         PauseButton = Make("Pause Button", InGameScreen.transform, Vector3.zero, typeof(Button));
-        ScoreLabel = Label("Score", InGameScreen.transform);
-        NewHighScoreLabel = Inactive(Make("New High Score", Root.transform, Vector3.zero, typeof(Text)));
+        GameOverScreen = Inactive(Make("Game Over Screen", Root.transform, Vector3.zero));
+        ScoreLabel = Label("Score", GameOverScreen.transform);
+        NewHighScoreLabel = Inactive(Make("New High Score", GameOverScreen.transform, Vector3.zero, typeof(Text)));
         TutorialScreen = Inactive(Make("Tutorial Screen", Root.transform, Vector3.zero));
         TutorialText = Label("Tutorial Text", TutorialScreen.transform);
 
-        GameOverScreen = Inactive(Make("Game Over Screen", Root.transform, Vector3.zero));
         SettingsScreen = Inactive(Make("Settings Screen", Root.transform, Vector3.zero));
         HighScoresScreen = Inactive(Make("High Scores Screen", Root.transform, Vector3.zero));
         PurchasePearlsScreen = Inactive(Make("Purchase Pearls Screen", Root.transform, Vector3.zero));
@@ -236,7 +236,7 @@ public class GameScene
 
     void BuildStore()
     {
-        GameObject storeObj = Make("Store", Root.transform, new Vector3(-10, WaterHeight + 3, 0));
+        GameObject storeObj = Make("Store", HomeCanvas.transform, new Vector3(-10, WaterHeight + 3, 0));
         GameObject controller = Make("StoreController", storeObj.transform, Vector3.zero, typeof(AudioSource));
         for (int i = 0; i < CharacterNames.Length; i++)
         {

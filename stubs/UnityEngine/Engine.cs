@@ -267,7 +267,7 @@ namespace UnityEngine
             Each("Update");
             RunRoutines();
             Each("LateUpdate");
-            foreach (Object o in destroyQueue.ToList()) Destroy(o);
+            for (int i = 0; i < destroyQueue.Count; i++) Destroy(destroyQueue[i]);
             destroyQueue.Clear();
             Time.now += Time.deltaTime;
             Input.EndFrame();

@@ -21,9 +21,13 @@ public class GameOverTests : SceneTest
     public void HittingAnObstacleEndsTheGameOnce()
     {
         PlayerPrefs.SetInt("Pearls", 10);
+        scene.Store.transform.localPosition = new Vector3(0, 0, 6);
+        Host.Frame();
         CrashWith(2);
         Assert.True(scene.Game.gameOver);
+        Assert.IsType<TurtleFlop>(scene.PlayerController.flop);
         Assert.Equal("Score: 2", scene.ScoreLabel.text);
+        Assert.True(scene.ScoreLabel.gameObject.activeInHierarchy);
         Assert.Equal(12, PlayerPrefs.GetInt("Pearls"));
         Assert.Equal(2, PlayerPrefs.GetInt("HighScore0"));
         Assert.Equal("name", PlayerPrefs.GetString("HighScoreName0"));
@@ -106,6 +110,7 @@ public class GameOverTests : SceneTest
     [Fact]
     public void RestartTakesThePlayerAndTheCourseBackHomeOnlyAfterTwoSeconds()
     {
+        PlayerPrefs.SetInt("Pearls", 100);
         Vector3 start = PlayerPosition;
         Vector3 camera = scene.MainCamera.transform.position;
         CrashWith(1);
@@ -129,6 +134,13 @@ public class GameOverTests : SceneTest
         Assert.Equal(new Vector3(0, 3, -15), pearl.localPosition);
         Assert.Equal(new Vector3(0, 0, -40), scene.Chunks[1].position);
         Assert.InRange(Vector3.Distance(camera, scene.MainCamera.transform.position), 0, 0.5f);
+        Assert.False(scene.NewHighScoreLabel.activeInHierarchy);
+
+        scene.Store.transform.localPosition = new Vector3(0, 0, 3);
+        Host.Frames(2);
+        scene.Home.OnPurchaseCharacterButtonClick();
+        CrashWith(2);
+        Assert.Equal(101 - 25 + 2, PlayerPrefs.GetInt("Pearls"));
     }
 
     [Fact]

@@ -43,6 +43,12 @@ public class PlayTests : SceneTest
         Host.Seconds(0.6f);
         Assert.True(scene.PauseButton.activeSelf);
         Assert.False(scene.TutorialScreen.activeSelf);
+
+        scene.GameOver.OnRestartButtonClick(true);
+        scene.Store.transform.localPosition = Vector3.zero;
+        Host.Frames(2);
+        scene.Home.OnStartGameButtonClick();
+        Assert.Equal(-9.81f, Physics.gravity.y, 3);
     }
 
     [Fact]
@@ -81,7 +87,9 @@ public class PlayTests : SceneTest
         Assert.True(PlayerBody.velocity.y > 5);
 
         Tap();
-        Tap();
+        Host.Press(KeyCode.Space);
+        Host.Frame();
+        Assert.True(scene.Game.gameStarted);
         Assert.True(PlayerBody.velocity.y <= scene.PlayerController.maxVerticalVelocity);
         float z = PlayerPosition.z;
         Host.Seconds(1);

@@ -58,7 +58,7 @@ public class MantaRayFlop : Flop {
         tail.eulerAngles = new Vector3 (0, -90-bodyDir, 0);
     }
 
-    void RotateDead() {
+    public override void RotateDead() {
         if (bodyZDir < 80) {
             if (transform.position.y < waterHeight) {
                 bodyZDir += 20 * Time.deltaTime;

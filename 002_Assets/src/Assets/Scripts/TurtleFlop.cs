@@ -73,7 +73,7 @@ public class TurtleFlop : Flop {
 
     }
 
-    void RotateDead() {
+    public override void RotateDead() {
         if (bodyZDir < 80) {
             if (transform.position.y < waterHeight) {
                 bodyZDir += 20 * Time.deltaTime;

@@ -132,8 +132,8 @@ public class GameController : MonoBehaviour
     void OnGameEnd()
     {
         bubbleSpawner.enabled = false;
-        PlayerPrefs.SetInt("Pearls", pearls + pearlsCollectedThisGame);
-        pearls += pearlsCollectedThisGame;
+        PlayerPrefs.SetInt("Pearls", startingPearls + pearlsCollectedThisGame);
+        pearls = startingPearls + pearlsCollectedThisGame;
         pearlsCollectedThisGame = 0;
         GetComponent<CharacterModelSetter>().characterModel.GetComponent<WaterSwoosh>().enabled = false;
 

@@ -25,6 +25,7 @@ public class CharacterModelSetter : MonoBehaviour {
 
 		pc.jumpForce = pc.flop.jumpForce;
 		pc.gravity = new Vector3 (0.0f, -pc.flop.gravity, 0.0f);
+		Physics.gravity = pc.gravity;
 		pc.drag = pc.flop.drag;
 		pc.moveSpeed = pc.flop.swimSpeed;
 
