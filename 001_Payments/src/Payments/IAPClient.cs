@@ -20,10 +20,8 @@ namespace GalraZo.Payments
     public class IAPClient : MonoBehaviour
     {
         private List<ConsumeProductResponsePair> _consumeProductResponsePairs;
-        private ConsumePurchaseDelegate _tempDeveloperCallback;
 
         private List<QueryProductsPair> _queryProductsDelegatePairs;
-        private QueryProductsDelegate _tempQueryProductsDelegate;
 
         /// <summary>
         /// This field indicates the purchases currently owned by the current user.
@@ -187,7 +185,7 @@ namespace GalraZo.Payments
             }
             catch
             {
-                // ignored
+                onIAPClientDisconnected(null);
             }
         }
 
@@ -256,9 +254,7 @@ namespace GalraZo.Payments
         public void queryProducts(List<string> skuList, QueryProductsDelegate developerCallback)
         {
             QueryProductsListener listener = new QueryProductsListener();
-            listener.callback = internalQueryProductsCallback;
-
-            _tempQueryProductsDelegate = developerCallback;
+            listener.callback = response => internalQueryProductsCallback(developerCallback, response);
 
             AndroidJavaObject arrayList = new AndroidJavaObject("java.util.ArrayList");
 
@@ -294,19 +290,18 @@ namespace GalraZo.Payments
         public void consumePurchase(string sku, ConsumePurchaseDelegate developerCallback)
         {
             ConsumePurchaseListener listener = new ConsumePurchaseListener();
-            listener.callback = internalConsumePurchaseCallback;
-            _tempDeveloperCallback = developerCallback;
+            listener.callback = status => internalConsumePurchaseCallback(developerCallback, status);
             _IAPFragmentInstance.Call("consumePurchase", sku, listener);
         }
 
-        private void internalConsumePurchaseCallback(IAPResponseStatus status)
+        private void internalConsumePurchaseCallback(ConsumePurchaseDelegate developerCallback, IAPResponseStatus status)
         {
-            _consumeProductResponsePairs.Add(new ConsumeProductResponsePair(_tempDeveloperCallback, status));
+            _consumeProductResponsePairs.Add(new ConsumeProductResponsePair(developerCallback, status));
         }
 
-        private void internalQueryProductsCallback(IAPProductsResponse response)
+        private void internalQueryProductsCallback(QueryProductsDelegate developerCallback, IAPProductsResponse response)
         {
-            _queryProductsDelegatePairs.Add(new QueryProductsPair(_tempQueryProductsDelegate, response));
+            _queryProductsDelegatePairs.Add(new QueryProductsPair(developerCallback, response));
         }
 
         public void onPurchasesUpdated(string message)
