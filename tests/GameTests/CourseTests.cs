@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -95,5 +96,11 @@ public class CourseTests : SceneTest
         attempts.AddAttempt(new Vector3(1, 2, 3));
         Assert.Equal(new Vector3(1, 2, 3), attempts.attempts.Single());
         Assert.Contains(Blocks(), b => b.position == new Vector3(1, 2, 3));
+
+        ChunkGenerator single = Place("Single Chunk Generator", Vector3.zero).AddComponent<ChunkGenerator>();
+        single.ChunkPrefab = new[] { block };
+        single.generateRandomely = true;
+        Assert.True(Task.Run(() => Host.Frames(2)).Wait(5000));
+        Assert.Equal(2, Blocks().Count(b => b.position == new Vector3(0, 0, -80)));
     }
 }

@@ -81,11 +81,18 @@ public class DisplayTests : SceneTest
         scene.Tilt.EnableViewPeeling();
         Host.Seconds(1);
         Assert.InRange(Meltetro.CameraShift.x, -15.01f, -14.9f);
+        scene.Tilt.CalibrateTilt();
+        Host.Frame();
+        Assert.Equal("TILT: 0.00", scene.Tilt.tiltLabel.text);
     }
 
     [Fact]
     public void DisparityButtonsAdjustTheSavedBaselineNeverBelowOne()
     {
+        TextMesh unsaved = Place("Unsaved Label", Vector3.zero, typeof(TextMesh)).GetComponent<TextMesh>();
+        unsaved.gameObject.AddComponent<DisparityLabel>();
+        Host.Frame();
+        Assert.Equal("4", unsaved.text);
         PlayerPrefs.SetInt("Baseline", 2);
         TextMesh label = Place("Disparity Label", Vector3.zero, typeof(TextMesh)).GetComponent<TextMesh>();
         label.gameObject.AddComponent<DisparityLabel>();

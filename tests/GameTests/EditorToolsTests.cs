@@ -44,6 +44,7 @@ public class EditorToolsTests : SceneTest
         rock.localScale = new Vector3(1.01f, 1, 1);
         rock.rotation = Quaternion.Euler(0, 30, 0);
         Transform rockFar = Block("Rock Far", group, new Vector3(50, 0, 0));
+        Transform rockOutside = Block("Rock Outside", group, new Vector3(5, 0, 0));
         Transform tree = Block("Tree", group, new Vector3(0, 0, 3));
         Snap snap = group.gameObject.AddComponent<Snap>();
         snap.snapPosition = true;
@@ -66,6 +67,7 @@ public class EditorToolsTests : SceneTest
         Assert.Equal(Vector3.zero, rock.eulerAngles);
         Assert.Null(rock.GetComponent<BoxCollider>());
         Assert.NotNull(rockFar.GetComponent<BoxCollider>());
+        Assert.NotNull(rockOutside.GetComponent<BoxCollider>());
         Assert.NotNull(tree.GetComponent<BoxCollider>());
     }
 }

@@ -56,7 +56,7 @@ public class PaymentsTests : SceneTest
         Host.Frame();
         Assert.False(scene.PurchasePearlsButtons.activeSelf);
         Assert.True(scene.WaitingScreen.activeSelf);
-        Assert.True(scene.Sounds.GetComponents<AudioSource>()[2].isPlaying);
+        Assert.True(scene.Sounds.GetComponents<AudioSource>()[1].isPlaying);
 
         Host.Seconds(1.6f);
         Assert.True(scene.PurchasePearlsButtons.activeSelf);

@@ -51,6 +51,12 @@ public class SettingsTests : SceneTest
         controller.UpdateSlider();
         Assert.Equal(7, PlayerPrefs.GetInt("MusicVolume"));
         Assert.Equal(-12, Mixer("VolumeMusic"));
+        PlayerPrefs.SetInt("SFXVolume", 3);
+        GameObject sfx = Place("SFXVolume", Vector3.zero, typeof(Slider));
+        sfx.AddComponent<SliderController>().masterMixer = scene.Mixer;
+        Host.Frame();
+        Assert.Equal(3, sfx.GetComponent<Slider>().value);
+        Assert.Equal(-28, Mixer("VolumeSFX"));
 
         Text valueLabel = Place("Value", Vector3.zero, typeof(Text)).GetComponent<Text>();
         GameObject swim = Place("Swim", Vector3.zero, typeof(Slider));
@@ -110,9 +116,9 @@ public class SettingsTests : SceneTest
         Host.Frame();
         Host.Touch(Center - new Vector2(20, 0), TouchPhase.Moved, new Vector2(-20, 0));
         Host.Frame();
-        Assert.Equal(8, PlayerPrefs.GetFloat("SFXVolume"));
+        Assert.Equal(4, PlayerPrefs.GetFloat("SFXVolume"));
         Assert.Equal(-60, sfx.transform.Find("Slider").GetComponent<RectTransform>().offsetMax.x);
-        Assert.Equal(-8, Mixer("VolumeSFX"));
+        Assert.Equal(-24, Mixer("VolumeSFX"));
     }
 
     [Fact]
@@ -124,8 +130,9 @@ public class SettingsTests : SceneTest
         MenuBackButton quit = scene.HomeScreen.AddComponent<MenuBackButton>();
         quit.exitApp = true;
         Host.Frame();
-        Host.Press(KeyCode.Escape);
-        Host.Frame();
+        Host.Hold(KeyCode.Escape, true);
+        Host.Frames(30);
+        Host.Hold(KeyCode.Escape, false);
         Assert.True(scene.HomeScreen.activeSelf);
         Assert.False(scene.SettingsScreen.activeSelf);
         Assert.False(Host.HasQuit);

@@ -19,6 +19,10 @@ public class WaterTests : SceneTest
         bubble.transform.position = new Vector3(0, GameScene.WaterHeight + 1, 0);
         Host.Frame();
         Assert.False(bubble.gameObject.activeSelf);
+        BubbleSpawner quiet = Place("Quiet Bubbles", new Vector3(50, 0, 0)).AddComponent<BubbleSpawner>();
+        quiet.bubblePrefab = scene.Player.GetComponent<BubbleSpawner>().bubblePrefab;
+        for (int i = 0; i < 1000 && !Object.FindObjectsOfType(typeof(BubbleController)).Any(b => ((Component)b).transform.position.x == 50); i++) Host.Frame();
+        Assert.Contains(Object.FindObjectsOfType(typeof(BubbleController)), b => ((Component)b).transform.position.x == 50);
 
         WaterParticle[] particles = Object.FindObjectsOfType(typeof(WaterParticle)).Cast<WaterParticle>().ToArray();
         Assert.Equal(20, particles.Length);

@@ -105,7 +105,7 @@ public class VolumetricShader : MonoBehaviour {
         Vector3[] normals=new Vector3[verts.Length];
 
         for(int i=0; i<normals.Length; i++) {
-            normals[i] = Vector3.forward;
+            normals[i] = Vector3.left;
         }
 
         mesh.normals=normals;
@@ -131,7 +131,7 @@ public class VolumetricShader : MonoBehaviour {
                 Debug.Log("here2");
                 Ray ray = new Ray();
                 ray.origin = transform.position + new Vector3(x,y,0);
-                ray.direction=mainLight.transform.rotation.eulerAngles;
+                ray.direction=mainLight.transform.rotation * Vector3.forward;
 
                 RaycastHit hit;
                 Physics.Raycast(ray, out hit, 100);

@@ -17,21 +17,21 @@ public class ChunkGenerator : MonoBehaviour {
         Random.InitState(System.DateTime.Now.Millisecond);
         Player = GameObject.FindGameObjectWithTag("Player").transform;
         Instantiate(ChunkPrefab[0], new Vector3(0, 0, 0), Quaternion.identity);
-        LastChunk = Instantiate(ChunkPrefab[startChunk], new Vector3(0, 0, -40), Quaternion.identity) as Transform;
-
-        Debug.Log("Instantiate chunk " + startChunk);
 
         nextChunk = startChunk;
         if (nextChunk > ChunkPrefab.Length - 1) {
             nextChunk = 0;
         }
+        LastChunk = Instantiate(ChunkPrefab[nextChunk], new Vector3(0, 0, -40), Quaternion.identity) as Transform;
+
+        Debug.Log("Instantiate chunk " + nextChunk);
     }
 
     void Update() {
         if (Player.position.z < LastChunk.position.z + 35) {
             if (generateRandomely) {
                 nextChunk = chunk;
-                while (nextChunk == chunk) {
+                while (nextChunk == chunk && ChunkPrefab.Length > 1) {
                     nextChunk = (int) Mathf.Round(Random.value * (ChunkPrefab.Length - 1));
                 }
                 chunk = nextChunk;

@@ -21,7 +21,7 @@ public class MenuBackButton : MonoBehaviour {
             }
         }
 
-		if (Input.GetKey(KeyCode.Escape)) {
+		if (Input.GetKeyDown(KeyCode.Escape)) {
             if (exitApp) {
                 if (exitTimer == 0) {
                     exitTimer = .5f;

@@ -5,7 +5,7 @@ public class Snap : MonoBehaviour {
 
     public bool snapPosition;
     public bool snapScale;
-    public float snap;
+    public float snap = 0.05f;
 
     // Use this for initialization
     void Start () {
@@ -16,11 +16,11 @@ public class Snap : MonoBehaviour {
 	void Update () {
         if (snapScale)
         {
-            snapPosition = false;
+            snapScale = false;
             for (int i = 0; i < transform.childCount; i++)
             {
                 Transform child = transform.GetChild(i);
-                child.localScale = new Vector3(SnapTo(child.localScale.x, 0.05f), SnapTo(child.localScale.y, 0.05f), SnapTo(child.localScale.z, 0.05f));
+                child.localScale = new Vector3(SnapTo(child.localScale.x, snap), SnapTo(child.localScale.y, snap), SnapTo(child.localScale.z, snap));
             }
         }
 
@@ -30,7 +30,7 @@ public class Snap : MonoBehaviour {
             for (int i = 0; i < transform.childCount; i++)
             {
                 Transform child = transform.GetChild(i);
-                child.localPosition = new Vector3(SnapTo(child.localPosition.x, 0.05f), SnapTo(child.localPosition.y, 0.05f), SnapTo(child.localPosition.z, 0.05f));
+                child.localPosition = new Vector3(SnapTo(child.localPosition.x, snap), SnapTo(child.localPosition.y, snap), SnapTo(child.localPosition.z, snap));
             }
         }
     }

@@ -318,5 +318,9 @@ public class StoreController : MonoBehaviour
     private void OnEnable()
     {
         RefreshPearls();
+        if (player != null)
+        {
+            OnEnabled();
+        }
     }
 }

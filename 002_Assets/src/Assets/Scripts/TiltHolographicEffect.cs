@@ -105,6 +105,7 @@ public class TiltHolographicEffect : MonoBehaviour {
     public void CalibrateTilt() {
         
         SensorHelper.FetchValue();
+        initialSensorRotation=SensorHelper.rotation;
 
         centerZ = Input.acceleration.z;
         

@@ -21,10 +21,10 @@ public class UISoundEffects : MonoBehaviour {
     }
 
     public void PlaySpendPearlsSound() {
-        purchasePearlsSound.Play();
+        spendPearlsSound.Play();
     }
 
     public void PlayPurchasePearlsSound() {
-        spendPearlsSound.Play();
+        purchasePearlsSound.Play();
     }
 }

@@ -38,7 +38,7 @@ public class WaterParticleCreator : MonoBehaviour {
 
             gameController=GetComponent<GameController>();
             for(int i=0; i<totalParticles; i++) {
-                particlePool[i]=Instantiate(particlePrefab, transform.position + new Vector3(Random.Range(-5, 5), Random.Range(0.1f, waterHeight)-transform.position.y, transform.position.z + 10 - i * 0.5f), new Quaternion());
+                particlePool[i]=Instantiate(particlePrefab, transform.position + new Vector3(Random.Range(-5, 5), Random.Range(0.1f, waterHeight)-transform.position.y, 10 - i * 0.5f), new Quaternion());
                 particlePool[i].localScale= Random.Range(0.75f, 2) * new Vector3(1,1,1)*0.1f;
             }
         }

@@ -19,6 +19,8 @@ public class SliderController : MonoBehaviour {
         {
             PlayerPrefs.SetInt(transform.name, (int)slider.value);
         }
+        slider.value = PlayerPrefs.GetInt(transform.name);
+        ApplySettings(transform.name, (int)slider.value);
         // make sure the default fish is always purchased
         if (!PlayerPrefs.HasKey("Default Fish Purchased")) {
             PlayerPrefs.SetInt("Default Fish Purchased", 1);

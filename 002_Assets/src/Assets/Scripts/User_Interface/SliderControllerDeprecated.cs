@@ -29,7 +29,7 @@ public class SliderControllerDeprecated : MonoBehaviour {
         {
             PlayerPrefs.SetFloat(transform.name, startValue);
         }
-        rect.offsetMax = new Vector2((startValue - 10) * inc, rect.offsetMax.y);
+        rect.offsetMax = new Vector2((PlayerPrefs.GetFloat(transform.name) - 10) * inc, rect.offsetMax.y);
     }
 
     void Update()
@@ -68,7 +68,7 @@ public class SliderControllerDeprecated : MonoBehaviour {
 
                         rect.offsetMax = new Vector2(rect.offsetMax.x + offset, rect.offsetMax.y);
 
-                        float value = PlayerPrefs.GetFloat(transform.name) - offset / inc;
+                        float value = PlayerPrefs.GetFloat(transform.name) + offset / inc;
 
                         ApplySoundSettings(transform.name, value);
 

@@ -63,7 +63,7 @@ public class SeagullDive : MonoBehaviour
                 if (transform.position.z - player.position.z < 10f)
                 {
                     transform.position += new Vector3(0, -8 * Time.deltaTime, -3 * Time.deltaTime);
-                    transform.rotation.eulerAngles.Set(60, 0, 0);
+                    transform.rotation = Quaternion.Euler(60, 0, 0);
                 }
 
             }

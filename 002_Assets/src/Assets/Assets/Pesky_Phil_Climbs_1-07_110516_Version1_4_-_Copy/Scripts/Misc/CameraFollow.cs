@@ -43,7 +43,7 @@ public class CameraFollow : MonoBehaviour {
 	}
 
 	public void UpdateCameraPosition() {
-		float distanceScale = Mathf.Abs(cam.transform.position.y - (gameObject.transform.position.y * followYScale) + camOffset.y + followYOffset);
+		float distanceScale = Mathf.Abs(cam.transform.position.y - ((gameObject.transform.position.y * followYScale) + camOffset.y + followYOffset));
 
 		initBaseline = 3.0f;
 

@@ -33,10 +33,8 @@ public class ColliderRemover : MonoBehaviour {
 			Debug.Log ("Checking if should remove colliders from " + child);
 
 			if(stringContainsAnythingInArray(child.name, nameContains) && !stringContainsAnythingInArray(child.name, nameDoesntContain)) {
-				if(!(child.position.x > minX)) {
-					if(!(child.position.x < maxX)) {
-						continue;
-					}
+				if(!(child.position.x > minX) || !(child.position.x < maxX)) {
+					continue;
 				}
 
 				Debug.Log("removed collider from " + child.name);

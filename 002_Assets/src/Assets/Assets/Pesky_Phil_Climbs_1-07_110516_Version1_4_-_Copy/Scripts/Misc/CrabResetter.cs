@@ -21,6 +21,7 @@ public class CrabResetter : AbstractResetter {
 			crab.anim["CrabFidgeting"].time = 0.0f;
 			crab.anim.Sample();
 			crab.animTimer = 0.0f;
+			crab.Restart();
 		}
 		crab.hasJumped = false;
 		crab.hasPlayedSound = false;

@@ -10,7 +10,7 @@ public class DisparityLabel : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		meltetroCam = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<MeltetroCamera>();
-		meltetroCam.BaselineScaling = PlayerPrefs.GetInt("Baseline");
+		meltetroCam.BaselineScaling = PlayerPrefs.GetInt("Baseline", 4);
 	
 		label = GetComponent<TextMesh>();
 		label.text = "" + meltetroCam.BaselineScaling;

@@ -109,7 +109,7 @@ public class JellyfishController : MonoBehaviour {
 	{
 		if(col.transform.gameObject.name == "PlayerFish" && !playedZap) {
 			playedZap = true;
-			zapSound.Play();
+			if(zapSound != null) zapSound.Play();
 			if(zapLight != null) zapLight.gameObject.SetActive(true);
 			zapTimer = 0.3f;
 		}

@@ -20,7 +20,9 @@ public class BubbleSpawner : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		audioSources = GetComponents<AudioSource>();
-		bubbleSound = audioSources[0];
+		if (playsSound) {
+			bubbleSound = audioSources[0];
+		}
 
 		bubbleTimer = 0.0f;
 		bubblePool = new PoolManager(bubblePrefab, 8);
