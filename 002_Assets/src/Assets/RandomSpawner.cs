@@ -8,7 +8,7 @@ public class RandomSpawner : MonoBehaviour {
 
     void Awake() {
         Spawn();
-        ((MeshRenderer)transform.GetComponent(typeof(MeshRenderer))).enabled = false;
+        transform.GetComponent<MeshRenderer>().enabled = false;
     }
 
 	// Use this for initialization

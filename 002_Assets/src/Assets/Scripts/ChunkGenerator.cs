@@ -22,7 +22,7 @@ public class ChunkGenerator : MonoBehaviour {
         if (nextChunk > ChunkPrefab.Length - 1) {
             nextChunk = 0;
         }
-        LastChunk = Instantiate(ChunkPrefab[nextChunk], new Vector3(0, 0, -40), Quaternion.identity) as Transform;
+        LastChunk = Instantiate(ChunkPrefab[nextChunk], new Vector3(0, 0, -40), Quaternion.identity);
 
         Debug.Log("Instantiate chunk " + nextChunk);
     }
@@ -45,7 +45,7 @@ public class ChunkGenerator : MonoBehaviour {
                 }
                 
             }
-            LastChunk = Instantiate(ChunkPrefab[nextChunk], LastChunk.position + new Vector3(0, 0, -40), Quaternion.identity) as Transform;
+            LastChunk = Instantiate(ChunkPrefab[nextChunk], LastChunk.position + new Vector3(0, 0, -40), Quaternion.identity);
             Debug.Log("Instantiate chunk " + nextChunk);
 
         }

@@ -25,7 +25,7 @@ public class OceanSurfaceController : MonoBehaviour {
         
         float valueAlphaWater = Mathf.Max(Mathf.Min((player.position.y - transform.position.y) / 2f, .5f), .1f);
 
-        Color32 color = (Color32) surface.GetComponent<Renderer>().material.GetColor("_Color");
+        Color32 color = surface.GetComponent<Renderer>().material.GetColor("_Color");
         color.a = (byte) (valueAlphaWater* 255f);
         surface.GetComponent<Renderer>().material.SetColor("_Color", color);
     }

@@ -12,7 +12,7 @@ public class PearlsCountLabel : MonoBehaviour {
     }
 
     void RefreshPearls() {
-        scoreLabel = (Text)GetComponent(typeof(Text));
+        scoreLabel = GetComponent<Text>();
         int score = PlayerPrefs.GetInt("Pearls");
         scoreLabel.text = " " + score;
     }

@@ -28,7 +28,7 @@ public class PurchaseController : MonoBehaviour {
         GameObject searchResult = GameObject.FindGameObjectWithTag("ScoreText");
         if (searchResult != null) {
             scoreText = searchResult.transform;
-            scoreTextMesh = (Text)scoreText.GetComponent(typeof(Text));
+            scoreTextMesh = scoreText.GetComponent<Text>();
         }
     }
 

@@ -57,7 +57,7 @@ public class StoreController : MonoBehaviour
     
     private void getPaymentsManager()
     {
-        _iapClient = (IAPClient)(IAPClient)FindObjectsOfType(typeof(IAPClient))[0];
+        _iapClient = (IAPClient)FindObjectsOfType(typeof(IAPClient))[0];
         if (_iapClient == null)
         {
             Debug.Log("getPaymentsManager() not found");

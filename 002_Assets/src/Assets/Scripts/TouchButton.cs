@@ -66,7 +66,7 @@ public class TouchButton : MonoBehaviour {
         if(visible) {
             if (Input.GetMouseButton(0)) {
                 
-                if (CheckIfHit((Vector2)Input.mousePosition)) {
+                if (CheckIfHit(Input.mousePosition)) {
                     wasClicked=true;
                     Debug.Log("button clicked with mouse");
                 }

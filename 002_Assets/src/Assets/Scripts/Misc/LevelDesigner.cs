@@ -46,7 +46,7 @@ public class LevelDesigner : MonoBehaviour {
 			float sizeZ = min.z - max.z;
 			float sizeY = min.y - max.y;
 			Vector3 pos = (min + max)/2;
-			Transform thing = Instantiate(blockPrefab, pos, Quaternion.identity) as Transform;
+			Transform thing = Instantiate(blockPrefab, pos, Quaternion.identity);
 			thing.localScale = new Vector3(sizeX + 1, sizeY + 1, sizeZ + 1);
 
 			ClearList();
@@ -58,7 +58,7 @@ public class LevelDesigner : MonoBehaviour {
 			for (int x = 0; x < time1; x++) {
 				for (int y = 0; y < time3; y++) {
 					for (int z = 0; z < time2; z++) {
-						Transform thing = Instantiate(blockPrefab, blockToSplit.position + new Vector3(x - time1/2 + 0.5f, y - time3/2 + 0.5f, z - time2/2 + 0.5f), Quaternion.identity) as Transform;
+						Transform thing = Instantiate(blockPrefab, blockToSplit.position + new Vector3(x - time1/2 + 0.5f, y - time3/2 + 0.5f, z - time2/2 + 0.5f), Quaternion.identity);
 						thing.SetParent(blockToSplit.parent);
 					}
 				}

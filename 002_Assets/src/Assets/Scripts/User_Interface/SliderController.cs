@@ -38,17 +38,17 @@ public class SliderController : MonoBehaviour {
         // Apply audio settings. These mixer values will impact the actual behaviour of the sound.
         if (prefName == "MusicVolume")
         {
-                masterMixer.SetFloat("VolumeMusic", (float)(currentVal*4-40));
+                masterMixer.SetFloat("VolumeMusic", currentVal*4-40);
         }
 
         if (prefName == "SFXVolume")
         {
-                masterMixer.SetFloat("VolumeSFX", (float)(currentVal*4-40));
+                masterMixer.SetFloat("VolumeSFX", currentVal*4-40);
         }
 
         if (prefName == "SFXVolume")
         {
-                masterMixer.SetFloat("VolumeSFX", (float)(currentVal*4-40));
+                masterMixer.SetFloat("VolumeSFX", currentVal*4-40);
         }
 
 

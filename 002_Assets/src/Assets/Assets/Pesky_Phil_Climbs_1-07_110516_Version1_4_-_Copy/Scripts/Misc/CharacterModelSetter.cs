@@ -15,7 +15,7 @@ public class CharacterModelSetter : MonoBehaviour {
 		if(characterModel != null) {
 			Destroy(characterModel.gameObject);
 		}
-		characterModel = Instantiate(characterModels[character], transform.position, transform.rotation) as Transform;
+		characterModel = Instantiate(characterModels[character], transform.position, transform.rotation);
 		characterModel.SetParent(this.transform);
 		characterModel.gameObject.AddComponent<WaterSwoosh>();
 		characterModel.gameObject.GetComponent<WaterSwoosh>().waterSwoosh = waterSwoosh;

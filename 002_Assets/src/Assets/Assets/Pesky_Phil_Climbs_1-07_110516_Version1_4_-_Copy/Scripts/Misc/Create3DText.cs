@@ -11,7 +11,7 @@ public class Create3DText : MonoBehaviour {
 	void Start () {
 		for(int i = 0; i < text.Length; i++) {
 			if(text[i] != 32) {
-				Transform letter = Instantiate(letters[text[i] - 65], transform.position + new Vector3(0, 0, -4*i*scale.z), transform.rotation) as Transform;
+				Transform letter = Instantiate(letters[text[i] - 65], transform.position + new Vector3(0, 0, -4*i*scale.z), transform.rotation);
 				letter.localScale = scale;
 				letter.SetParent(transform);
 			}
