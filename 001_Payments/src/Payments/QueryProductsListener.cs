@@ -22,11 +22,11 @@ namespace GalraZo.Payments
             {
                 AndroidJavaObject currentProduct = products.Call<AndroidJavaObject>("get", i);
                 string sku = currentProduct.Call<string>("getSku");
-                string tempName = currentProduct.Call<string>("getName");
+                string name = currentProduct.Call<string>("getName");
                 string description = currentProduct.Call<string>("getDescription");
                 string price = currentProduct.Call<string>("getPrice");
 
-                productList.Add(new IAPProduct(sku, tempName, description, price));
+                productList.Add(new IAPProduct(sku, name, description, price));
             }
 
             callback(new IAPProductsResponse(productList));

@@ -9,7 +9,6 @@ public class ObstacleResetter : AbstractResetter {
 	void Start () {
         spawner = GetComponent<RandomSpawner>();
         for (int i = 0; i < transform.childCount; i++) {
-            AbstractResetter aResetter = transform.GetChild(i).GetComponent<AbstractResetter>();
             if (transform.GetChild(i).GetComponent<AbstractResetter>()) {
                 if (transform.GetChild(i).gameObject.activeSelf) {
                     resettableObjects.Add(transform.GetChild(i));

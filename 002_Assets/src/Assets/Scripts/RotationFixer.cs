@@ -26,8 +26,7 @@ public class RotationFixer : MonoBehaviour {
                     }
                 }
             } else {
-                Transform t = transform;
-                fixAll(t);
+                fixAll(transform);
             }
         }
     }

@@ -95,15 +95,7 @@ public class StoreController : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        int p0 = 0;
-        int p1 = 25;
-        int p2 = 80;
-        int p3 = 150;
-        int p4 = 400;
-
-
-
-        characterPricePearls = new int[5] {p0,p1,p2,p3,p4};
+        characterPricePearls = new int[5] {0,25,80,150,400};
 
         audioSources = GetComponents<AudioSource>();
         swipeSound = audioSources[0];

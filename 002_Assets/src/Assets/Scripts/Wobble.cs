@@ -17,8 +17,7 @@ public class Wobble : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         transform.position+=velocity*direction*Time.deltaTime;
-        Quaternion cameraRotation=transform.rotation;
-        Vector3 newTotalRotation=cameraRotation.eulerAngles+(rotationSpeed*direction*Time.deltaTime);
+        Vector3 newTotalRotation=transform.rotation.eulerAngles+(rotationSpeed*direction*Time.deltaTime);
         transform.rotation=Quaternion.Euler(newTotalRotation.x, newTotalRotation.y, newTotalRotation.z);
 
         if(switchTimer<=0 && Vector3.Distance(transform.position, startPos) > distance) {

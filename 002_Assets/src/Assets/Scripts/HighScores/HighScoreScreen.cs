@@ -33,7 +33,6 @@ public class HighScoreScreen : MonoBehaviour {
 		entryNameLabel.text = "";
 		entryScoreLabel.text = "";
 
-		string[] rankings = new string[10];
 		highscores.Load();
 		for (int i = 0; i < highscores.scores.Count; i++) {
 			if (highscores.names[i] != "") {

@@ -12,8 +12,6 @@ public class ChunkResetter : MonoBehaviour {
 		resettableObjects = new List<Transform>();
 		for(int index = 0; index < transform.childCount; index++) {
 
-			AbstractResetter res = transform.GetChild(index).GetComponent<AbstractResetter>();
-
 			if(transform.GetChild(index).GetComponent<AbstractResetter>()) {
 				resettableObjects.Add(transform.GetChild(index));
 			}
