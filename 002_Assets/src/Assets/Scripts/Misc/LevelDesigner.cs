@@ -21,45 +21,45 @@ public class LevelDesigner : MonoBehaviour {
 		}
 		if (combine == true) {
 			combine = false;
-			Vector3 max = new Vector3();
 			Vector3 min = new Vector3();
+			Vector3 max = new Vector3();
 			for (int i = 0; i < blocksToCombine.Length; i++) {
 				if (i == 0) {
-					max = blocksToCombine[i].position;
 					min = blocksToCombine[i].position;
+					max = blocksToCombine[i].position;
 				}
-				if (blocksToCombine[i].position.x < max.x)
-					max.x = blocksToCombine[i].position.x;
-				if (blocksToCombine[i].position.y < max.y)
-					max.y = blocksToCombine[i].position.y;
-				if (blocksToCombine[i].position.z < max.z)
-					max.z = blocksToCombine[i].position.z;
-				if (blocksToCombine[i].position.x > min.x)
+				if (blocksToCombine[i].position.x < min.x)
 					min.x = blocksToCombine[i].position.x;
-				if (blocksToCombine[i].position.y > min.y)
+				if (blocksToCombine[i].position.y < min.y)
 					min.y = blocksToCombine[i].position.y;
-				if (blocksToCombine[i].position.z > min.z)
+				if (blocksToCombine[i].position.z < min.z)
 					min.z = blocksToCombine[i].position.z;
+				if (blocksToCombine[i].position.x > max.x)
+					max.x = blocksToCombine[i].position.x;
+				if (blocksToCombine[i].position.y > max.y)
+					max.y = blocksToCombine[i].position.y;
+				if (blocksToCombine[i].position.z > max.z)
+					max.z = blocksToCombine[i].position.z;
 				Object.DestroyImmediate(blocksToCombine[i].gameObject);
 			}
-			float sizeX = min.x - max.x;
-			float sizeZ = min.z - max.z;
-			float sizeY = min.y - max.y;
-			Vector3 pos = (min + max)/2;
-			Transform thing = Instantiate(blockPrefab, pos, Quaternion.identity);
-			thing.localScale = new Vector3(sizeX + 1, sizeY + 1, sizeZ + 1);
+			float sizeX = max.x - min.x;
+			float sizeZ = max.z - min.z;
+			float sizeY = max.y - min.y;
+			Vector3 pos = (max + min)/2;
+			Transform block = Instantiate(blockPrefab, pos, Quaternion.identity);
+			block.localScale = new Vector3(sizeX + 1, sizeY + 1, sizeZ + 1);
 
 			ClearList();
 		}
 		if (split == true) {
-			float time1 = blockToSplit.localScale.x;
-			float time2 = blockToSplit.localScale.z;
-			float time3 = blockToSplit.localScale.y;
-			for (int x = 0; x < time1; x++) {
-				for (int y = 0; y < time3; y++) {
-					for (int z = 0; z < time2; z++) {
-						Transform thing = Instantiate(blockPrefab, blockToSplit.position + new Vector3(x - time1/2 + 0.5f, y - time3/2 + 0.5f, z - time2/2 + 0.5f), Quaternion.identity);
-						thing.SetParent(blockToSplit.parent);
+			float blocksX = blockToSplit.localScale.x;
+			float blocksZ = blockToSplit.localScale.z;
+			float blocksY = blockToSplit.localScale.y;
+			for (int x = 0; x < blocksX; x++) {
+				for (int y = 0; y < blocksY; y++) {
+					for (int z = 0; z < blocksZ; z++) {
+						Transform block = Instantiate(blockPrefab, blockToSplit.position + new Vector3(x - blocksX/2 + 0.5f, y - blocksY/2 + 0.5f, z - blocksZ/2 + 0.5f), Quaternion.identity);
+						block.SetParent(blockToSplit.parent);
 					}
 				}
 			}

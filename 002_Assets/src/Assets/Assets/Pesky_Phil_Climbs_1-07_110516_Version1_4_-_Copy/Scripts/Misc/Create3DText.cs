@@ -10,8 +10,8 @@ public class Create3DText : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		for(int i = 0; i < text.Length; i++) {
-			if(text[i] != 32) {
-				Transform letter = Instantiate(letters[text[i] - 65], transform.position + new Vector3(0, 0, -4*i*scale.z), transform.rotation);
+			if(text[i] != ' ') {
+				Transform letter = Instantiate(letters[text[i] - 'A'], transform.position + new Vector3(0, 0, -4*i*scale.z), transform.rotation);
 				letter.localScale = scale;
 				letter.SetParent(transform);
 			}
